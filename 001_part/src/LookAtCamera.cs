@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class LookAtCamera : MonoBehaviour {
+
+	void LateUpdate () 
+	{
+		transform.LookAt(Camera.main.transform);
+	}
+}
