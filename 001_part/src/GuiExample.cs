@@ -7,6 +7,11 @@ using UnityEngine;
 ///	</summary>
 public class GuiExample : MonoBehaviour 
 {
+	void Start()
+	{
+		( (EasyGuiHud)FindObjectOfType( typeof( EasyGuiHud ) ) ).m_callbackObject = gameObject;
+	}
+
 	#region (callbacks)
 	
 	/// <summary>

@@ -65,6 +65,10 @@ public class InAppPurchases : MonoBehaviour
 
     public void RestoreProducts()
     {
+        string[] products = new string[m_productKeys.Count];
+        m_productKeys.Values.CopyTo(products, 0);
+        GoogleIAB.queryInventory(products);
+        this.m_restoredAndroidPurchases = false;
     }
 
     public bool HasProduct(eProduct a_product)

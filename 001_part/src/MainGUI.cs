@@ -48,6 +48,16 @@ public class MainGUI : MonoBehaviour
 		{
 			m_activeWindow = eActiveWindow.missions;
 		}
+		GUILayout.Space( m_btnSpace );
+		if( GUILayout.Button( LNG.Get( "MENU_OPTIONS" ) ) )
+		{
+			m_activeWindow = eActiveWindow.options;
+		}
+		GUILayout.Space( m_btnSpace );
+		if( GUILayout.Button( LNG.Get( "MENU_CREDITS" ) ) )
+		{
+			m_activeWindow = eActiveWindow.credits;
+		}
 	}
 
 	void MissionsWindow( int id ) 

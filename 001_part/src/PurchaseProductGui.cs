@@ -53,5 +53,6 @@ public class PurchaseProductGui : MonoBehaviour
 		
 		m_buyBtn.guiText.text = (!isBusy) ? LNG.Get("MENU_BUY") : LNG.Get("MENU_BUSY");
 		m_subtitle.text = LNG.Get("MISSIONPACK_SUBTITLE");
+		m_pricetag.text = m_storeKit.GetProductPrice(m_product);
     }	
 }
