@@ -133,6 +133,11 @@ public static class Program
 		Host.Frame();
 	}
 
+	static string Format( Rect r )
+	{
+		return string.Format( CultureInfo.InvariantCulture, "({0:F0}, {1:F0}, {2:F0}, {3:F0})", r.x, r.y, r.width, r.height );
+	}
+
 	static void PrintScreen()
 	{
 		Console.WriteLine( "-- level " + Application.loadedLevel + ", " + Time.timeSinceLevelLoad.ToString( "F1", CultureInfo.InvariantCulture ) + " s" );
@@ -145,11 +150,11 @@ public static class Program
 		{
 			if( e.element is GUIText text )
 			{
-				Console.WriteLine( "  text " + text.name + " \"" + text.text.Replace( "\n", " / " ) + "\" " + e.rect );
+				Console.WriteLine( "  text " + text.name + " \"" + text.text.Replace( "\n", " / " ) + "\" " + Format( e.rect ) );
 			}
 			else
 			{
-				Console.WriteLine( "  tex  " + e.element.name + " " + e.rect + " alpha " + ( (GUITexture)e.element ).color.a.ToString( "F2", CultureInfo.InvariantCulture ) );
+				Console.WriteLine( "  tex  " + e.element.name + " " + Format( e.rect ) + " alpha " + ( (GUITexture)e.element ).color.a.ToString( "F2", CultureInfo.InvariantCulture ) );
 			}
 		}
 		foreach( string control in Host.Controls )

@@ -262,9 +262,6 @@ public static class Scenes
 		Camera( 0, 16, -15 ).AddComponent<FollowCam>();
 		Go( "init" ).AddComponent<AwakeInit>();
 		GameObject loading = Loading();
-		Go( "storeKit" ).AddComponent<InAppPurchases>().m_startupStore = CarShop();
-		Go( "gameCenter" ).AddComponent<GameCenterHandler>();
-		Go( "startOver" ).AddComponent<StartOver>();
 
 		// the HUD, the pause and end menus
 		GameObject guiObj = Go( "gameGui" );
@@ -306,6 +303,11 @@ public static class Scenes
 		}
 		gui.m_buyMissionsTex = Host.Asset<Texture2D>( "buyMissions" );
 		gui.m_soundOffTex = Host.Asset<Texture2D>( "soundOff" );
+
+		// the store opens the car shop first; its Start comes after GameGui's, which looks at the owned mission pack
+		Go( "storeKit" ).AddComponent<InAppPurchases>().m_startupStore = CarShop();
+		Go( "gameCenter" ).AddComponent<GameCenterHandler>();
+		Go( "startOver" ).AddComponent<StartOver>();
 
 		// the intro: mission briefing, Tap to Begin and the movie bars
 		IntroOutro intro = Go( "introOutro" ).AddComponent<IntroOutro>();

@@ -113,7 +113,7 @@ namespace UnityEngine
 	{
 		public static Rect Window( int id, Rect screenRect, GUI.WindowFunction func, string text )
 		{
-			Host.Controls.Add( "window " + id + " " + screenRect + ( string.IsNullOrEmpty( text ) ? string.Empty : ": " + text ) );
+			Host.Controls.Add( "window " + id + ( string.IsNullOrEmpty( text ) ? string.Empty : ": " + text ) );
 			func( id );
 			return screenRect;
 		}

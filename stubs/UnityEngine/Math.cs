@@ -27,7 +27,7 @@ namespace UnityEngine
 		public Vector3( float x, float y, float z ) { this.x = x; this.y = y; this.z = z; }
 
 		public static Vector3 zero { get { return new Vector3( 0, 0, 0 ); } }
-		public static Vector3 one { get { return new Vector3( 1, 1, 1 ); } }
+		internal static Vector3 one { get { return new Vector3( 1, 1, 1 ); } }
 		public static Vector3 up { get { return new Vector3( 0, 1, 0 ); } }
 		public static Vector3 right { get { return new Vector3( 1, 0, 0 ); } }
 		public static Vector3 forward { get { return new Vector3( 0, 0, 1 ); } }
@@ -143,11 +143,6 @@ namespace UnityEngine
 
 		public static Color white { get { return new Color( 1, 1, 1, 1 ); } }
 		public static Color gray { get { return new Color( 0.5f, 0.5f, 0.5f, 1 ); } }
-
-		public override string ToString()
-		{
-			return string.Format( CultureInfo.InvariantCulture, "RGBA({0:F2}, {1:F2}, {2:F2}, {3:F2})", r, g, b, a );
-		}
 	}
 
 	public struct Rect
@@ -162,11 +157,6 @@ namespace UnityEngine
 		internal bool Contains( Vector3 p )
 		{
 			return p.x >= x && p.x < x + width && p.y >= y && p.y < y + height;
-		}
-
-		public override string ToString()
-		{
-			return string.Format( CultureInfo.InvariantCulture, "({0:F0}, {1:F0}, {2:F0}, {3:F0})", x, y, width, height );
 		}
 	}
 

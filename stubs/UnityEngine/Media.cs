@@ -37,7 +37,7 @@ namespace UnityEngine
 			m_name = null == shader ? "Default" : shader.name;
 		}
 
-		public Material( Material source )
+		internal Material( Material source )
 		{
 			m_name = source.name;
 			m_shader = source.m_shader;
@@ -133,7 +133,7 @@ namespace UnityEngine
 		[System.NonSerialized] internal Task<byte[]> m_download;
 
 		// A streamed clip is read as 16-bit stereo at 44.1 kHz.
-		public float length
+		internal float length
 		{
 			get { return null == m_download ? m_length : ( isReadyToPlay ? m_download.Result.Length / 176400f : 0 ); }
 		}

@@ -59,10 +59,6 @@ namespace UnityEngine
 			return !( a == b );
 		}
 
-		public override bool Equals( object o ) { return ReferenceEquals( this, o ); }
-		public override int GetHashCode() { return base.GetHashCode(); }
-		public override string ToString() { return name; }
-
 		public static Object Instantiate( Object original )
 		{
 			return Host.Clone( original, null, null );
@@ -162,10 +158,8 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return m_transform; } }
-		public GameObject gameObject { get { return this; } }
-		public bool activeSelf { get { return m_active; } }
 
-		public bool activeInHierarchy
+		internal bool activeInHierarchy
 		{
 			get { return m_active && ( m_transform.m_parent is null || m_transform.m_parent.gameObject.activeInHierarchy ); }
 		}
@@ -184,7 +178,7 @@ namespace UnityEngine
 			return (T)GetComponent( typeof( T ) );
 		}
 
-		public Component GetComponent( Type type )
+		internal Component GetComponent( Type type )
 		{
 			foreach( Component c in m_components )
 			{
@@ -208,7 +202,7 @@ namespace UnityEngine
 			return (T)AddComponent( typeof( T ) );
 		}
 
-		public Component AddComponent( Type type )
+		internal Component AddComponent( Type type )
 		{
 			foreach( RequireComponent req in type.GetCustomAttributes( typeof( RequireComponent ), true ) )
 			{
@@ -260,9 +254,7 @@ namespace UnityEngine
 		public GUIText guiText { get { return GetComponent<GUIText>(); } }
 		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
-		public Light light { get { return GetComponent<Light>(); } }
 	}
 
 	public class Component : Object
@@ -284,9 +276,9 @@ namespace UnityEngine
 		public GUIText guiText { get { return m_gameObject.guiText; } }
 		public GUITexture guiTexture { get { return m_gameObject.guiTexture; } }
 		public Renderer renderer { get { return m_gameObject.renderer; } }
-		public AudioSource audio { get { return m_gameObject.audio; } }
+		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public ParticleEmitter particleEmitter { get { return m_gameObject.particleEmitter; } }
-		public Light light { get { return m_gameObject.light; } }
+		public Light light { get { return GetComponent<Light>(); } }
 	}
 
 	public class Behaviour : Component
@@ -357,7 +349,7 @@ namespace UnityEngine
 		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
-		public Transform root { get { return m_parent is null ? this : m_parent.root; } }
+		internal Transform root { get { return m_parent is null ? this : m_parent.root; } }
 
 		// Setting the parent keeps the world position, rotation and scale.
 		public Transform parent
