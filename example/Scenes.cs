@@ -136,7 +136,7 @@ public static class Scenes
 		cam.AddComponent<TwirlEffect>().shader = Host.Asset<Shader>( "Twirl" );
 		cam.AddComponent<VortexEffect>().shader = Host.Asset<Shader>( "Vortex" );
 		cam.AddComponent<StaticBackground>().background = Host.Asset<Texture2D>( "background" );
-		cam.AddComponent<HighResScreenshot>().cam = cam.GetComponent<Camera>();
+		cam.AddComponent<HighResScreenshot>();
 		cam.AddComponent<FPSDROP>().amount = 1000;
 		Txt( "debugInfo", cam.transform, 0.01f, 0.05f ).gameObject.AddComponent<DebugInfo>();
 		Go( "parentSync", cam.transform ).AddComponent<ParentSyncBug>().m_parentOffset = Vector3.up;
@@ -200,22 +200,18 @@ public static class Scenes
 		PurchaseProductGui purchase = pack.gameObject.AddComponent<PurchaseProductGui>();
 		purchase.m_storeKit = storeKit;
 		purchase.m_product = InAppPurchases.eProduct.missionPack1;
-		purchase.m_title_lng_key = "MENU_MISSIONPACK1";
-		purchase.m_title = Label( "packTitle", pack, 0.3f, 0.8f, "MENU_MISSIONPACK1" );
+		Label( "packTitle", pack, 0.3f, 0.8f, "MENU_MISSIONPACK1" );
 		purchase.m_subtitle = Txt( "packSubtitle", pack, 0.3f, 0.7f );
 		Label( "packOffer", pack, 0.3f, 0.6f, "MENU_MISSIONPACK1_SUBTITLE" );
 		purchase.m_pricetag = Txt( "packPrice", pack, 0.3f, 0.52f );
 		purchase.m_buyBtn = Txt( "btn_buy", pack, 0.45f, 0.35f ).gameObject;
 		purchase.m_btnRestoreProducts = Txt( "btn_restore", pack, 0.45f, 0.2f );
-		purchase.m_unlockedTex = Tex( "packUnlocked", pack, 0.8f, 0.5f, 128, 128 );
-		purchase.m_loadingPrefab = loading;
 		drag.m_missionPackScreen = pack;
 		drag.m_adScreen = AdPage( drag.transform, 1 );
 		drag.m_adScreen2 = AdPage( drag.transform, 2 );
 
 		// HUD helpers and decoration
-		GameObject hud = Go( "easyGuiHud" );
-		hud.AddComponent<EasyGuiHud>();
+		Go( "easyGuiHud" ).AddComponent<EasyGuiHud>();
 		Tex( "gt_button1", null, 0.94f, 0.06f, 48, 48 ).gameObject.AddComponent<EasyGuiHudTex>().m_isButton = true;
 		Go( "guiExample" ).AddComponent<GuiExample>();
 		Tex( "logo", null, 0.25f, 0.25f, 256, 64, 0 ).gameObject.AddComponent<GuiTexResizer>();

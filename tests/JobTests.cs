@@ -153,7 +153,7 @@ public class JobTests : Play
 		InAppPurchases store = One<InAppPurchases>();
 		Assert.True( store.HasProduct( InAppPurchases.eProduct.missionPack1 ) );
 		Assert.True( store.HasProduct( InAppPurchases.eProduct.car1 ) );
-		GoogleIABEventListener.m_skus.Add( new GoogleSkuInfo { productId = "pepe2011m1", price = "0,99 €" } );
+		GoogleIABEventListener.m_skus.Add( new GoogleIABSku { productId = "pepe2011m1", price = "0,99 €" } );
 		Obj( "packPage" ).transform.position = Vector3.zero;
 		Host.Frame();
 		Assert.Equal( "0,99 €", Text( "packPrice" ) );

@@ -259,14 +259,14 @@ public class RuleTests : Play
 		Assert.True( store.HasProduct( InAppPurchases.eProduct.car2 ) );
 		Assert.Equal( 1, PlayerPrefs.GetInt( "pepe2011c2" ) );
 		Assert.Equal( string.Empty, GoogleIABEventListener.m_purchasedProduct );
-		GoogleIABEventListener.m_purchases.Add( new GooglePurchase { productId = "pepe2011c3" } );
+		GoogleIABEventListener.m_purchases.Add( new GoogleIABPurchase { productId = "pepe2011c3" } );
 		Host.Frame();
 		Assert.True( store.HasProduct( InAppPurchases.eProduct.car3 ) );
-		GoogleIABEventListener.m_purchases.Add( new GooglePurchase { productId = "pepe2011c1" } );
+		GoogleIABEventListener.m_purchases.Add( new GoogleIABPurchase { productId = "pepe2011c1" } );
 		Host.Frame();
 		Assert.False( store.HasProduct( InAppPurchases.eProduct.car1 ) );
 		store.RestoreProducts();
-		GoogleIABEventListener.m_purchases.Add( new GooglePurchase { productId = "pepe2011c1" } );
+		GoogleIABEventListener.m_purchases.Add( new GoogleIABPurchase { productId = "pepe2011c1" } );
 		Host.Frame();
 		Assert.True( store.HasProduct( InAppPurchases.eProduct.car1 ) );
 	}

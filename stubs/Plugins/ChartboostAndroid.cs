@@ -11,7 +11,7 @@ public static class ChartboostAndroid
 	private static HashSet<string> m_interstitials = new HashSet<string>();
 	private static HashSet<string> m_moreApps = new HashSet<string>();
 
-	public static void init( string appId, string appSignature, bool shouldRequestInterstitialsInTestMode )
+	public static void init( string appId, string appSignature, bool testMode )
 	{
 		m_inited = true;
 		Debug.Log( "Chartboost: init " + appId );

@@ -6,13 +6,13 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class GoogleSkuInfo
+public class GoogleIABSku
 {
 	public string productId;
 	public string price;
 }
 
-public class GooglePurchase
+public class GoogleIABPurchase
 {
 	public string productId;
 }
@@ -20,8 +20,8 @@ public class GooglePurchase
 public static class GoogleIABEventListener
 {
 	public static string m_purchasedProduct = string.Empty;
-	public static List<GoogleSkuInfo> m_skus = null;
-	public static List<GooglePurchase> m_purchases = null;
+	public static List<GoogleIABSku> m_skus = null;
+	public static List<GoogleIABPurchase> m_purchases = null;
 }
 
 public static class GoogleIAB
@@ -34,8 +34,8 @@ public static class GoogleIAB
 	public static void queryInventory( string[] skus )
 	{
 		Debug.Log( "GoogleIAB: queryInventory " + string.Join( ", ", skus ) );
-		GoogleIABEventListener.m_skus = new List<GoogleSkuInfo>();
-		GoogleIABEventListener.m_purchases = new List<GooglePurchase>();
+		GoogleIABEventListener.m_skus = new List<GoogleIABSku>();
+		GoogleIABEventListener.m_purchases = new List<GoogleIABPurchase>();
 	}
 
 	public static void purchaseProduct( string sku )

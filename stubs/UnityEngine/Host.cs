@@ -47,6 +47,8 @@ namespace UnityEngine
 			}
 			s_destroyQueue.Clear();
 			s_invokes.Clear();
+			s_pendingLevel = -1;
+			s_fixedTimeLeft = 0;
 			Log.Clear();
 			Controls.Clear();
 			Time.Reset();
@@ -510,7 +512,7 @@ namespace UnityEngine
 				bool engineType = t.Assembly == typeof( Object ).Assembly;
 				foreach( FieldInfo f in t.GetFields( BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly ) )
 				{
-					if( f.IsNotSerialized || !( engineType || f.IsPublic ) )
+					if( f.IsDefined( typeof( NonSerializedAttribute ) ) || !( engineType || f.IsPublic ) )
 					{
 						continue;
 					}

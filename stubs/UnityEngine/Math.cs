@@ -15,7 +15,6 @@ namespace UnityEngine
 		public Vector2( float x, float y ) { this.x = x; this.y = y; }
 
 		public static implicit operator Vector3( Vector2 v ) { return new Vector3( v.x, v.y, 0 ); }
-		public static implicit operator Vector2( Vector3 v ) { return new Vector2( v.x, v.y ); }
 	}
 
 	public struct Vector3

@@ -13,8 +13,8 @@ namespace UnityEngine
 	[AttributeUsage( AttributeTargets.Class, AllowMultiple = true )]
 	public class RequireComponent : Attribute
 	{
-		public Type m_Type0;
-		public RequireComponent( Type requiredComponent ) { m_Type0 = requiredComponent; }
+		internal Type m_required;
+		public RequireComponent( Type requiredComponent ) { m_required = requiredComponent; }
 	}
 
 	public class ExecuteInEditMode : Attribute { }
@@ -206,9 +206,9 @@ namespace UnityEngine
 		{
 			foreach( RequireComponent req in type.GetCustomAttributes( typeof( RequireComponent ), true ) )
 			{
-				if( null == GetComponent( req.m_Type0 ) )
+				if( null == GetComponent( req.m_required ) )
 				{
-					AddComponent( req.m_Type0 );
+					AddComponent( req.m_required );
 				}
 			}
 			Component c = (Component)Activator.CreateInstance( type, true );
