@@ -247,7 +247,7 @@ public class JobTests : Play
 		Vehicle player = Drive( 3 );
 		Assert.Equal( "Player_Car", player.name );
 		Assert.Equal( 3, player.GetLane() );
-		Assert.Equal( 2, Object.FindObjectsOfType( typeof( Vehicle ) ).Count( v => v.name == "Police_Car" ) );
+		Assert.Equal( 2, Cars( "Police_Car" ).Length );
 		Transform civil = Obj( "AICars" ).transform.m_children[0];
 		civil.position = new Vector3( civil.position.x, 0, player.transform.position.z - 60 );
 		Host.Frame();
@@ -298,7 +298,7 @@ public class JobTests : Play
 		Place( civil[2], 2, z + 185 );
 		civil[2].SetSpeed( civil[3].m_aiTargetSpeed = 25 );
 		civil[3].SetSpeed( 25 );
-		Vehicle[] police = Object.FindObjectsOfType( typeof( Vehicle ) ).Cast<Vehicle>().Where( v => v.name == "Police_Car" ).ToArray();
+		Vehicle[] police = Cars( "Police_Car" );
 		Assert.Same( player, police[0].m_aiCarToChase );
 		Place( police[0], player.GetLane(), z - 30 );
 		Place( police[1], player.GetLane(), z + 20 );

@@ -70,6 +70,11 @@ public abstract class Play
 		Program.Hold( r.x + r.width / 2, r.y + r.height / 2, seconds );
 	}
 
+	protected static Vehicle[] Cars( string name )
+	{
+		return Object.FindObjectsOfType( typeof( Vehicle ) ).Cast<Vehicle>().Where( v => v.name.StartsWith( name ) ).ToArray();
+	}
+
 	protected static void Place( Vehicle car, int lane, float z )
 	{
 		car.transform.position = new Vector3( 0, 0.1f, z );

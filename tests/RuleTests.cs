@@ -10,11 +10,6 @@ using Object = UnityEngine.Object;
 
 public class RuleTests : Play
 {
-	static Vehicle[] Cars( string name )
-	{
-		return Object.FindObjectsOfType( typeof( Vehicle ) ).Cast<Vehicle>().Where( v => v.name.StartsWith( name ) ).ToArray();
-	}
-
 	[Fact]
 	public void TrackManager_DriveStatusTellsOutsideInsideNearCentreAndLaneFour()
 	{

@@ -209,18 +209,16 @@ namespace UnityEngine
 			{
 				return;
 			}
+			List<MonoBehaviour> scripts = Behaviours( true ).FindAll( b => b.gameObject == cam.gameObject );
 			RenderTexture.active = Camera.s_target;
-			foreach( MonoBehaviour b in Behaviours( true ) )
+			foreach( MonoBehaviour b in scripts )
 			{
-				if( b.gameObject == cam.gameObject )
-				{
-					Call( b, "OnPreRender", null );
-				}
+				Call( b, "OnPreRender", null );
 			}
 			RenderTexture source = Camera.s_target;
-			foreach( MonoBehaviour b in Behaviours( true ) )
+			foreach( MonoBehaviour b in scripts )
 			{
-				if( b.gameObject == cam.gameObject && null != Method( b.GetType(), "OnRenderImage", 2 ) )
+				if( null != Method( b.GetType(), "OnRenderImage", 2 ) )
 				{
 					RenderTexture destination = Asset<RenderTexture>( "image" );
 					Call( b, "OnRenderImage", source, destination );
