@@ -54,11 +54,8 @@ public static class Scenes
 	static GameObject Go( string name, Transform parent = null, float x = 0, float y = 0, float z = 0, bool prefab = false )
 	{
 		bool inPrefab = prefab || ( null != parent && parent.gameObject.m_isPrefab );
-		GameObject go = inPrefab ? Host.Prefab( name, parent ) : new GameObject( name );
-		if( !inPrefab )
-		{
-			go.transform.SetParentRaw( parent );
-		}
+		GameObject go = inPrefab ? Host.Prefab( name ) : new GameObject( name );
+		go.transform.SetParentRaw( parent );
 		go.transform.localPosition = new Vector3( x, y, z );
 		return go;
 	}

@@ -81,11 +81,9 @@ namespace UnityEngine
 		}
 
 		/// <summary>A GameObject kept out of the scene, as an original for Instantiate.</summary>
-		public static GameObject Prefab( string name, Transform parent = null )
+		public static GameObject Prefab( string name )
 		{
-			GameObject go = new GameObject( name, true );
-			go.transform.SetParentRaw( parent );
-			return go;
+			return new GameObject( name, true );
 		}
 
 		/// <summary>A blank placeholder asset (texture, clip, material, font ...) with a name.</summary>
