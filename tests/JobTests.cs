@@ -206,14 +206,11 @@ public class JobTests : Play
 	[Fact]
 	public void Job12_IntroWaitsForATapThenSlidesTheBarsAway()
 	{
-		Launch( 2 );
-		Wait( 1.1f );
-		Tap( "shopPlay" );
+		LeaveShop( 2 );
 		Wait( 1.1f );
 		Assert.True( Shown( "topBar" ) );
 		Assert.False( Shown( "health" ) );
-		Program.Hold( 500, 400, 1 / 60f );
-		Wait( 1.1f );
+		TapToBegin();
 		Assert.True( One<IntroOutro>().IsIntroOver() );
 		Assert.False( Shown( "topBar" ) );
 		Assert.True( Shown( "health" ) );
@@ -437,12 +434,9 @@ public class JobTests : Play
 		Assert.NotEqual( Quaternion.identity.w, Obj( "menuCar" ).transform.rotation.w );
 		Assert.True( Obj( "menuCar" ).renderer.material.m_floats.ContainsKey( "_GlowStrength" ) );
 		Assert.NotEqual( 0.9f, Obj( "swipeArrow" ).transform.position.x );
-		Launch( 9 );
-		Wait( 1.1f );
-		Tap( "shopPlay" );
+		LeaveShop( 9 );
 		Assert.Equal( 2, Enumerable.Range( 0, 70 ).Select( i => { Host.Frame(); return Shown( "tapToBegin" ); } ).Distinct().Count() );
-		Program.Hold( 500, 400, 1 / 60f );
-		Wait( 1.1f );
+		TapToBegin();
 		Vector3 marker = Obj( "targetMarker" ).transform.position;
 		Wait( 0.5f );
 		Assert.True( Obj( "targetMarker" ).transform.position.y > marker.y );

@@ -86,15 +86,27 @@ public abstract class Play
 		return Host.Log.Any( line => line.Contains( part ) );
 	}
 
-	/// <summary>Loads a mission level, leaves the car shop with Play and taps the intro away.</summary>
-	protected static Vehicle Drive( int level, string prefs = "", int seed = 1 )
+	/// <summary>Loads a mission level and leaves the car shop with Play.</summary>
+	protected static void LeaveShop( int level, string prefs = "", int seed = 1 )
 	{
 		Launch( level, prefs, seed );
 		Wait( 1.1f );
 		Tap( "shopPlay" );
-		Wait( 1.1f );
+	}
+
+	/// <summary>Taps the intro's Tap to Begin and waits for the bars to slide away.</summary>
+	protected static void TapToBegin()
+	{
 		Program.Hold( 500, 400, 1 / 60f );
 		Wait( 1.1f );
+	}
+
+	/// <summary>Loads a mission level, leaves the car shop with Play and taps the intro away.</summary>
+	protected static Vehicle Drive( int level, string prefs = "", int seed = 1 )
+	{
+		LeaveShop( level, prefs, seed );
+		Wait( 1.1f );
+		TapToBegin();
 		return One<TrafficManager>().GetPlayerCar();
 	}
 }

@@ -78,9 +78,7 @@ public class RuleTests : Play
 	[Fact]
 	public void TrafficManager_SpawnsEachRoleInItsPlace()
 	{
-		Launch( 18 );
-		Wait( 1.1f );
-		Tap( "shopPlay" );
+		LeaveShop( 18 );
 		Vehicle[] police = Cars( "Police_Car" );
 		Vehicle target = One<TrafficManager>().GetTargetCar();
 		Assert.Equal( new Vector3( 4.5f, 0.1f, 10 ), One<TrafficManager>().GetPlayerCar().transform.position );
