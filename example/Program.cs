@@ -154,7 +154,8 @@ public static class Program
 			}
 			else
 			{
-				Console.WriteLine( "  tex  " + e.element.name + " " + Format( e.rect ) + " alpha " + ( (GUITexture)e.element ).color.a.ToString( "F2", CultureInfo.InvariantCulture ) );
+				Color c = ( (GUITexture)e.element ).color;
+				Console.WriteLine( "  tex  " + e.element.name + " " + Format( e.rect ) + string.Format( CultureInfo.InvariantCulture, " colour ({0:F2}, {1:F2}, {2:F2}, {3:F2})", c.r, c.g, c.b, c.a ) );
 			}
 		}
 		foreach( string control in Host.Controls )
@@ -168,7 +169,11 @@ public static class Program
 		foreach( GameObject go in Host.s_objects.Where( g => g.activeInHierarchy && g.name.Contains( text ) ) )
 		{
 			Renderer r = go.GetComponent<Renderer>();
-			Console.WriteLine( "  " + go.name + " at " + go.transform.position + ( null == r ? string.Empty : r.enabled ? " shown" : " hidden" ) );
+			AudioSource sound = go.GetComponent<AudioSource>();
+			Camera cam = go.GetComponent<Camera>();
+			Console.WriteLine( "  " + go.name + " at " + go.transform.position + " scale " + go.transform.lossyScale + ( null == r ? string.Empty : r.enabled ? " shown" : " hidden" )
+				+ ( null == sound ? string.Empty : string.Format( CultureInfo.InvariantCulture, ", sound {0} {1} at pitch {2:F2}", null == sound.clip ? "none" : sound.clip.name, sound.isPlaying ? "playing" : "stopped", sound.pitch ) )
+				+ ( null == cam ? string.Empty : string.Format( CultureInfo.InvariantCulture, ", field of view {0:F1}", cam.fieldOfView ) ) );
 		}
 	}
 }

@@ -364,6 +364,8 @@ public static class Scenes
 		Vehicle player = Car( "playerCar", eVehicleType.player, 20, Model( "cabrio", "sombrero" ), Model( "flotterOtto", "sombrero" ),
 			Model( "tank", "sombrero", "reloadPlane" ), Model( "alienShip", "sombrero", "reloadPlane" ) );
 		Sound( player.gameObject, "motor", 2 );
+		// a ram costs both cars their speed difference: the player's car lasts through a frenzy
+		player.m_health = 500;
 		player.m_createsSkidmarks = true;
 		player.m_skidMarkPrefab = Mesh( "skidmark", null, 0, 0, 0, true );
 		player.m_brokenMat = Host.Asset<Material>( "broken" );
@@ -385,7 +387,10 @@ public static class Scenes
 		traffic.m_policeCarPrefab = Car( "policeCar", eVehicleType.aiPolice, 35, police ).gameObject;
 		traffic.m_policeCarCount = spec.police;
 		traffic.m_copsFollowTargetInsteadPlayer = spec.copsFollowTarget;
-		traffic.m_aiCarPrefab = Car( "civilCar", eVehicleType.ai, 25, Model( "sedan" ), Model( "van" ), Model( "pickup" ) ).gameObject;
+		Vehicle civil = Car( "civilCar", eVehicleType.ai, 25, Model( "sedan" ), Model( "van" ), Model( "pickup" ) );
+		// a ram 5 faster than a civilian car wrecks it, and so does a tank or laser shot
+		civil.m_health = 5;
+		traffic.m_aiCarPrefab = civil.gameObject;
 		if( null != spec.target )
 		{
 			Vehicle target = Car( "targetCar", eVehicleType.ai, 30, Model( spec.target ) );

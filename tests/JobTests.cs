@@ -272,8 +272,8 @@ public class JobTests : Play
 		Program.Swipe( 400, 400, 600, 400 );
 		Wait( 1 );
 		Assert.Equal( 3, player.GetLane() );
-		player.ChangeHealthBy( 100 );
-		player.ChangeHealthBy( -75 );
+		player.ChangeHealthBy( player.GetMaxHealth() );
+		player.ChangeHealthBy( -0.75f * player.GetMaxHealth() );
 		Assert.Equal( new Color( 1, 0.5f, 0.5f, 0.5f ), One<GameGui>().m_heatlh.color );
 	}
 
@@ -340,7 +340,6 @@ public class JobTests : Play
 		Vehicle player = Drive( 17 );
 		Transform reload = player.transform.Find( "tank(Clone)" ).Find( "reloadPlane" );
 		Vehicle target = One<TrafficManager>().GetCollision( player.m_id, player.GetLane(), player.transform.position.z, player.transform.position.z + 1000 );
-		target.ChangeHealthBy( -50 );
 		int score = One<GameGui>().GetScore();
 		Program.Swipe( 500, 300, 500, 500 );
 		Assert.Equal( 0, target.GetHealth() );
