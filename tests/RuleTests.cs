@@ -211,6 +211,24 @@ public class RuleTests : Play
 	}
 
 	[Fact]
+	public void GameGui_FrenzyIsWonOnceTheCarsDestroyedInThisMissionReachTheGoal()
+	{
+		Vehicle player = Drive( 4, "int explo 7\n" );
+		One<GameGui>().m_carsToKill = 2;
+		Vehicle[] civil = Obj( "AICars" ).GetComponentsInChildren<Vehicle>();
+		for( int i = 0; i < 2; i++ )
+		{
+			Assert.False( One<MissionControl>().IsMissionOver() );
+			Place( civil[i], player.GetLane(), player.transform.position.z + 3 );
+			civil[i].SetSpeed( 0 );
+			player.SetSpeed( 40 );
+			Wait( 0.6f );
+			Assert.Equal( i + 1 + "/2", Text( "exploCount" ) );
+		}
+		Assert.Equal( "WIN!", Text( "endText" ) );
+	}
+
+	[Fact]
 	public void MissionControl_HighscoreIsSavedOnlyForABetterWinAndTheTotalIsReported()
 	{
 		Vehicle player = Drive( 5, "int h4 100000\nint h0 7\n" );
