@@ -12,31 +12,32 @@ public static class Scenes
 	public const int c_freeMissions = 10;
 	public const int c_packMissions = 12;
 
-	// Win rule, time limit, police cars, target car model, cops follow the target, the target takes the last drive, cars to kill.
-	static readonly (eWinCriterion rule, int time, int police, string target, bool copsFollowTarget, bool targetTakesDrive, int kills)[] s_missions =
+	// Win rule, time limit, police cars, target car model, cops follow the target, the target takes the last drive, cars to kill,
+	// the civilian cars' and the player's car's health, wrecked civilians are moved ahead and reset.
+	static readonly (eWinCriterion rule, int time, int police, string target, bool copsFollowTarget, bool targetTakesDrive, int kills, int civilHealth, int playerHealth, bool noAIcorpses)[] s_missions =
 	{
-		( eWinCriterion.lastDrive, 120, 1, null, false, false, 0 ),              // 0 tutorial
-		( eWinCriterion.lastDrive, 120, 1, null, false, false, 0 ),              // 1 meet Le Boss
-		( eWinCriterion.lastDrive, 120, 2, null, false, false, 0 ),              // 2 small favor
-		( eWinCriterion.frenzy, 120, 0, null, false, false, 10 ),                // 3 frenzy
-		( eWinCriterion.endOfTrack, 120, 3, null, false, false, 0 ),             // 4 avoid the cops
-		( eWinCriterion.raceTarget, 120, 0, "arnold", false, false, 0 ),         // 5 Arnold's challenge
-		( eWinCriterion.killTarget, 120, 0, "arnold", false, false, 0 ),         // 6 Arnold's end
-		( eWinCriterion.endOfTrack, 120, 2, null, false, false, 0 ),             // 7 Gina's revenge
-		( eWinCriterion.killTarget, 120, 2, "icecreamVan", false, false, 0 ),    // 8 ice-cream seller
-		( eWinCriterion.endOfTrack, 120, 2, null, false, false, 0 ),             // 9 yikes
-		( eWinCriterion.lastDrive, 120, 1, null, false, false, 0 ),              // 10 chauffeur
-		( eWinCriterion.lastDrive, 120, 2, "limousine", true, true, 0 ),         // 11 bodyguard
-		( eWinCriterion.speed, 30, 1, null, false, false, 0 ),                   // 12 speed
-		( eWinCriterion.raceTarget, 120, 0, "schoolbus", false, false, 0 ),      // 13 nanny
-		( eWinCriterion.endOfTrack, 100, 3, null, false, false, 0 ),             // 14 hell of a trip
-		( eWinCriterion.lastDrive, 120, 2, null, false, false, 0 ),              // 15 new tool
-		( eWinCriterion.frenzy, 120, 0, null, false, false, 20 ),                // 16 clear run (tank)
-		( eWinCriterion.killTarget, 120, 2, "hubert", true, false, 0 ),          // 17 hard one
-		( eWinCriterion.killTarget, 120, 1, "cleaningLady", true, false, 0 ),    // 18 cleaning lady
-		( eWinCriterion.frenzy, 120, 0, null, false, false, 20 ),                // 19 invasion (alien car)
-		( eWinCriterion.killTarget, 120, 0, "alienBoss", false, false, 0 ),      // 20 alien boss
-		( eWinCriterion.lastDrive, 120, 1, null, false, false, 0 ),              // 21 alien ice cream
+		( eWinCriterion.lastDrive, 120, 1, null, false, false, 0, 100, 100, false ),              // 0 tutorial
+		( eWinCriterion.lastDrive, 120, 1, null, false, false, 0, 100, 100, false ),              // 1 meet Le Boss
+		( eWinCriterion.lastDrive, 120, 2, null, false, false, 0, 100, 100, false ),              // 2 small favor
+		( eWinCriterion.frenzy, 120, 0, null, false, false, 10, 5, 500, true ),                   // 3 frenzy
+		( eWinCriterion.endOfTrack, 120, 3, null, false, false, 0, 100, 100, false ),             // 4 avoid the cops
+		( eWinCriterion.raceTarget, 120, 0, "arnold", false, false, 0, 100, 100, false ),         // 5 Arnold's challenge
+		( eWinCriterion.killTarget, 120, 0, "arnold", false, false, 0, 100, 100, false ),         // 6 Arnold's end
+		( eWinCriterion.endOfTrack, 120, 2, null, false, false, 0, 100, 100, false ),             // 7 Gina's revenge
+		( eWinCriterion.killTarget, 120, 2, "icecreamVan", false, false, 0, 100, 100, false ),    // 8 ice-cream seller
+		( eWinCriterion.endOfTrack, 120, 2, null, false, false, 0, 100, 100, false ),             // 9 yikes
+		( eWinCriterion.lastDrive, 120, 1, null, false, false, 0, 100, 100, false ),              // 10 chauffeur
+		( eWinCriterion.lastDrive, 120, 2, "limousine", true, true, 0, 100, 100, false ),         // 11 bodyguard
+		( eWinCriterion.speed, 30, 1, null, false, false, 0, 100, 100, false ),                   // 12 speed
+		( eWinCriterion.raceTarget, 120, 0, "schoolbus", false, false, 0, 100, 100, false ),      // 13 nanny
+		( eWinCriterion.endOfTrack, 100, 3, null, false, false, 0, 100, 100, false ),             // 14 hell of a trip
+		( eWinCriterion.lastDrive, 120, 2, null, false, false, 0, 100, 100, false ),              // 15 new tool
+		( eWinCriterion.frenzy, 120, 0, null, false, false, 20, 5, 500, true ),                   // 16 clear run (tank)
+		( eWinCriterion.killTarget, 120, 2, "hubert", true, false, 0, 100, 100, false ),          // 17 hard one
+		( eWinCriterion.killTarget, 120, 1, "cleaningLady", true, false, 0, 100, 100, false ),    // 18 cleaning lady
+		( eWinCriterion.frenzy, 120, 0, null, false, false, 20, 5, 500, true ),                   // 19 invasion (alien car)
+		( eWinCriterion.killTarget, 120, 0, "alienBoss", false, false, 0, 100, 100, false ),      // 20 alien boss
+		( eWinCriterion.lastDrive, 120, 1, null, false, false, 0, 100, 100, false ),              // 21 alien ice cream
 	};
 
 	public static void Build( int level )
@@ -364,8 +365,8 @@ public static class Scenes
 		Vehicle player = Car( "playerCar", eVehicleType.player, 20, Model( "cabrio", "sombrero" ), Model( "flotterOtto", "sombrero" ),
 			Model( "tank", "sombrero", "reloadPlane" ), Model( "alienShip", "sombrero", "reloadPlane" ) );
 		Sound( player.gameObject, "motor", 2 );
-		// a ram costs both cars their speed difference: the player's car lasts through a frenzy
-		player.m_health = 500;
+		// a ram costs both cars their speed difference: in a frenzy the player's car lasts through the rams
+		player.m_health = spec.playerHealth;
 		player.m_createsSkidmarks = true;
 		player.m_skidMarkPrefab = Mesh( "skidmark", null, 0, 0, 0, true );
 		player.m_brokenMat = Host.Asset<Material>( "broken" );
@@ -388,9 +389,10 @@ public static class Scenes
 		traffic.m_policeCarCount = spec.police;
 		traffic.m_copsFollowTargetInsteadPlayer = spec.copsFollowTarget;
 		Vehicle civil = Car( "civilCar", eVehicleType.ai, 25, Model( "sedan" ), Model( "van" ), Model( "pickup" ) );
-		// a ram 5 faster than a civilian car wrecks it, and so does a tank or laser shot
-		civil.m_health = 5;
+		// in a frenzy a ram 5 faster than a civilian car wrecks it, and so does a tank or laser shot; the wrecks leave the road
+		civil.m_health = spec.civilHealth;
 		traffic.m_aiCarPrefab = civil.gameObject;
+		traffic.m_noAIcorpses = spec.noAIcorpses;
 		if( null != spec.target )
 		{
 			Vehicle target = Car( "targetCar", eVehicleType.ai, 30, Model( spec.target ) );

@@ -272,8 +272,8 @@ public class JobTests : Play
 		Program.Swipe( 400, 400, 600, 400 );
 		Wait( 1 );
 		Assert.Equal( 3, player.GetLane() );
-		player.ChangeHealthBy( player.GetMaxHealth() );
-		player.ChangeHealthBy( -0.75f * player.GetMaxHealth() );
+		player.ChangeHealthBy( 100 );
+		player.ChangeHealthBy( -75 );
 		Assert.Equal( new Color( 1, 0.5f, 0.5f, 0.5f ), One<GameGui>().m_heatlh.color );
 	}
 
@@ -341,8 +341,10 @@ public class JobTests : Play
 		Transform reload = player.transform.Find( "tank(Clone)" ).Find( "reloadPlane" );
 		Vehicle target = One<TrafficManager>().GetCollision( player.m_id, player.GetLane(), player.transform.position.z, player.transform.position.z + 1000 );
 		int score = One<GameGui>().GetScore();
+		Vector3 pos = target.transform.position;
 		Program.Swipe( 500, 300, 500, 500 );
-		Assert.Equal( 0, target.GetHealth() );
+		// the frenzy sweeps the wreck ahead and resets it; its crate stays where the first car in the lane was hit
+		Assert.InRange( ( Obj( "crate(Clone)" ).transform.position - pos ).magnitude, 0, 2 );
 		Assert.Equal( score + 20, One<GameGui>().GetScore() );
 		Assert.Equal( 1, PlayerPrefs.GetInt( "explo" ) );
 		Assert.NotNull( Obj( "tankShot(Clone)" ) );

@@ -103,7 +103,7 @@ public class RuleTests : Play
 		civil[1].ChangeHealthBy( -1000 );
 		Host.Frame();
 		Assert.InRange( civil[1].transform.position.z - player.transform.position.z, 304, 307 );
-		Assert.Equal( 5, civil[1].GetHealth() );
+		Assert.Equal( 100, civil[1].GetHealth() );
 	}
 
 	[Fact]
@@ -126,22 +126,21 @@ public class RuleTests : Play
 	public void Vehicle_RammingScoresHardHitsAndKills()
 	{
 		Vehicle player = Drive( 2 );
-		Vehicle police = Cars( "Police_Car" )[0];
 		Vehicle civil = Obj( "AICars" ).GetComponentsInChildren<Vehicle>()[0];
 		float z = player.transform.position.z;
-		Place( police, player.GetLane(), z + 3 );
-		police.SetSpeed( 5 );
+		Place( civil, player.GetLane(), z + 3 );
+		civil.SetSpeed( 5 );
 		player.SetSpeed( 30 );
 		int score = One<GameGui>().GetScore();
 		Host.Frame();
 		Assert.Equal( score + 10, One<GameGui>().GetScore() );
-		Assert.InRange( police.GetHealth(), 70, 80 );
-		Assert.InRange( player.GetHealth(), player.GetMaxHealth() - 30, player.GetMaxHealth() - 20 );
+		Assert.InRange( civil.GetHealth(), 70, 80 );
+		Assert.InRange( player.GetHealth(), 70, 80 );
 		Wait( 0.6f );
-		Place( police, 3 - player.GetLane(), z );
 		Place( civil, player.GetLane(), player.transform.position.z + 3 );
 		civil.SetSpeed( 0 );
 		player.SetSpeed( 40 );
+		civil.ChangeHealthBy( -60 );
 		Host.Frame();
 		Assert.Equal( 0, civil.GetHealth() );
 		Assert.Equal( score + 60, One<GameGui>().GetScore() );
@@ -196,8 +195,7 @@ public class RuleTests : Play
 	[Fact]
 	public void MissionControl_TimeOutWinsOnlyTheSpeedMission()
 	{
-		// seed 3 leaves the lane ahead free for these seconds; a ram would wreck the car ahead and slow the player below the minimum
-		Drive( 13, "", 3 ).SetSpeed( 40 );
+		Drive( 13 ).SetSpeed( 40 );
 		One<MissionControl>().m_timeLimitSec = 1;
 		Wait( 2.1f );
 		Assert.Equal( "WIN!", Text( "endText" ) );
