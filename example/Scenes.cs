@@ -178,7 +178,9 @@ public static class Scenes
 		website.m_btn = Tex( "btn_website", page0, 0.08f, 0.9f, 64, 64 ).gameObject;
 		website.m_url = "http://localhost/website";
 		Tex( "btn_news", page0, 0.16f, 0.9f, 64, 64 ).gameObject.AddComponent<OpenUrlOnClick>().m_url = "http://localhost/news";
-		Go( "platform" ).AddComponent<PlatformGuiSwitch>().m_iosOnlyElements = new[] { Tex( "btn_gamecenter_ios", page0, 0.24f, 0.9f, 64, 64 ).gameObject };
+		PlatformGuiSwitch platform = Go( "platform" ).AddComponent<PlatformGuiSwitch>();
+		platform.m_iosOnlyElements = new[] { Tex( "btn_gamecenter_ios", page0, 0.24f, 0.9f, 64, 64 ).gameObject };
+		platform.m_androidOnlyElements = new GameObject[0];
 
 		// one page per mission, made by DragGui from this original
 		GameObject missionPage = Go( "missionPage", null, 0, 0, 0, true );

@@ -318,6 +318,11 @@ public class JobTests : Play
 		Host.Frame();
 		Assert.Equal( 100, police[1].GetHealth() );
 		Assert.True( police[1].transform.position.z < player.transform.position.z - 60 );
+		police[0].m_aiCarToChase = null;
+		z = police[0].transform.position.z;
+		Host.Frame();
+		Assert.False( Logged( "Exception" ) );
+		Assert.True( police[0].transform.position.z > z );
 	}
 
 	[Fact]
@@ -328,6 +333,7 @@ public class JobTests : Play
 		player.SetLane( 4, true );
 		player.SetSpeed( 0 );
 		player.ChangeHealthBy( -30 );
+		One<GameGui>().ChangeScoreBy( 50 );
 		int score = One<GameGui>().GetScore();
 		Program.Swipe( 500, 500, 500, 300, 2 );
 		Assert.True( player.GetHealth() > 70 );
@@ -357,13 +363,14 @@ public class JobTests : Play
 	public void Job19_MissionEndsWithATimeBonusAndSavesTheHighscore()
 	{
 		Vehicle player = Drive( 5 );
+		Assert.Equal( "$ 0", Text( "score" ) );
 		Wait( 2 );
 		Assert.StartsWith( "1:5", Text( "time" ) );
 		player.transform.position = new Vector3( player.transform.position.x, 0, 1310 );
 		Host.Frame();
 		Assert.Equal( "WIN!", Text( "endText" ) );
 		int score = PlayerPrefs.GetInt( "h4" );
-		Assert.True( score > 42 + 2 * 100 );
+		Assert.True( score > 2 * 100 );
 		Assert.True( Shown( "endNext" ) && Shown( "endReplay" ) && Shown( "endMenu" ) );
 		Assert.Equal( score, PlayerPrefs.GetInt( "score" ) );
 		Assert.True( Logged( "GameCenter: score earnedmoney " + score ) );
@@ -521,14 +528,17 @@ public class JobTests : Play
 		Assert.Equal( "smallFont", Obj( "caption" ).guiText.font.name );
 		Assert.Equal( 32, Obj( "swipeArrow" ).guiTexture.pixelInset.width );
 		Assert.Null( Obj( "btn_gamecenter_ios" ) );
+		Host.SetPlatform( RuntimePlatform.IPhonePlayer );
+		Load( 0 );
+		Assert.NotNull( Obj( "btn_gamecenter_ios" ) );
 	}
 
 	[Fact]
 	public void Job27_TouchedHudButtonReachesTheExample()
 	{
 		Launch();
-		Tap( "gt_button1" );
-		Assert.True( Logged( "Hooray! The example button was pressed" ) );
+		Tap( "gt_button1", 1 );
+		Assert.Single( Host.Log, line => line.Contains( "Hooray! The example button was pressed" ) );
 	}
 
 	[Fact]

@@ -14,6 +14,7 @@ public abstract class Play
 	protected Play()
 	{
 		Host.Output = null;
+		Host.SetPlatform( RuntimePlatform.Android );
 		Global.isAdInited = false;
 		GoogleIABEventListener.m_purchasedProduct = string.Empty;
 	}

@@ -85,7 +85,7 @@ public class RuleTests : Play
 		Assert.Equal( "Target_Car", target.name );
 		Assert.Equal( new Vector3( -4.5f, 0.1f, 22.5f ), target.transform.position );
 		Assert.Equal( 2, police.Length );
-		Assert.All( police, p => Assert.Equal( -70, p.transform.position.z ) );
+		Assert.Equal( new[] { -80f, -90f }, police.Select( p => p.transform.position.z ).OrderByDescending( z => z ) );
 		Assert.All( police, p => Assert.Same( target, p.m_aiCarToChase ) );
 		Assert.Equal( 20, Obj( "AICars" ).transform.m_children.Count );
 		Assert.Equal( 35, Obj( "AICars" ).transform.m_children[0].position.z );

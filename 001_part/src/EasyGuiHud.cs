@@ -127,7 +127,7 @@ public class EasyGuiHud : MonoBehaviour
 				{
 				 	Touch touch = Input.GetTouch( i );
 
-				    if( TouchPhase.Stationary == touch.phase ) 
+				    if( TouchPhase.Began == touch.phase ) 
 					{	inputPos = Input.GetTouch( i ).position;
 				    }
 				}

@@ -38,7 +38,7 @@ public class GameGui : MonoBehaviour
 	public int						m_carsToKill = 10;
 	private int						m_startExplosions;
 	GUITexture[]					m_disappButtons = new GUITexture[5];
-	int								m_score = 42;
+	int								m_score = 0;
 	public int						m_scoreJumpPixels = 100;
 	public float					m_scoreAnimDur = 0.5f;
 	int								m_scoreStartX = 20;
@@ -265,12 +265,12 @@ public class GameGui : MonoBehaviour
 				GUIElement tch = m_guiLayer.HitTest( Input.mousePosition );
 				if( null != tch )
 				{
-					if( tch.name == m_pause.name )
+					if( tch.name == m_pause.name && Input.GetMouseButtonDown( 0 ) )
 					{
 						ShowPauseMenu( true );
 						RechargeAlpha( tch as GUITexture );
 					}
-					else if( tch.name == m_sound.name )
+					else if( tch.name == m_sound.name && Input.GetMouseButtonDown( 0 ) )
 					{
 						if( 1 == PlayerPrefs.GetInt( "muted" ) )
 						{
@@ -286,11 +286,11 @@ public class GameGui : MonoBehaviour
 						}
 						RechargeAlpha( tch as GUITexture );
 					}
-					else if( tch.name == m_pmStop.name )
+					else if( tch.name == m_pmStop.name && Input.GetMouseButtonDown( 0 ) )
 					{
 						LoadLevel( 0 );
 					}
-					else if( tch.name == m_pmPlay.name )
+					else if( tch.name == m_pmPlay.name && Input.GetMouseButtonDown( 0 ) )
 					{
 						ShowPauseMenu( false );
 					}

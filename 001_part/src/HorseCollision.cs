@@ -37,7 +37,7 @@ public class HorseCollision : MonoBehaviour
 
                     if (null != playerCar)
                     {
-                        if((playerCar.transform.position - carPos).sqrMagnitude < nearby)
+                        if((playerCar.transform.position - carPos).sqrMagnitude < nearby * nearby)
                             this.m_gameGui.ChangeScoreBy(5, playerCar.transform.position + Vector3.up, false);
                     }
                 }

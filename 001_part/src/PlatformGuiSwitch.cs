@@ -7,7 +7,14 @@ public class PlatformGuiSwitch : MonoBehaviour
 
 	void Start()
 	{
-		DeactivateElements(m_iosOnlyElements);	
+		if (Application.platform == RuntimePlatform.IPhonePlayer)
+		{
+			DeactivateElements(m_androidOnlyElements);
+		}
+		else
+		{
+			DeactivateElements(m_iosOnlyElements);
+		}
 	}
 	
 	private void DeactivateElements(GameObject[] e)

@@ -17,15 +17,15 @@ public class PlayRandomSound : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
 	{
-		if((m_clips.Length > 0) && (Time.time > m_startTime) && (m_startTime > 0))
+		if((m_clips.Length > 0) && (Time.time > m_startTime) && (m_startTime >= 0))
 		{
-			m_startTime = 0;
+			m_startTime = -1.0f;
 			
 			audio.clip = m_clips[Random.Range(0, m_clips.Length)];
 			audio.Play();
 		}	
 		
-		if((audio.isPlaying == false) && m_destroyAfterwards && (m_startTime == 0.0f))
+		if((audio.isPlaying == false) && m_destroyAfterwards && (m_startTime == -1.0f))
 		{
 			Destroy(this.gameObject);
 		}

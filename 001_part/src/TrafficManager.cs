@@ -153,8 +153,9 @@ public class TrafficManager : MonoBehaviour {
         else if (bIsPoliceCar)
         {
             go = m_policeCarPrefab;
-            // Police go behind the origin at twice their offset, so an offset of 40 becomes -80.
-            curOffset *= -2.0f;
+            // Police go behind the origin at twice their offset, so an offset of 40 becomes -80,
+            // plus (i - 1) buffer distances, so that police cars spawned at one offset don't overlap.
+            curOffset = curOffset * -2.0f - (i - 1) * c_bufferDistance;
         }
 
         GameObject m_go = (GameObject)Instantiate(go, new Vector3(0, 0.1f, curOffset), Quaternion.identity);

@@ -547,14 +547,14 @@ public class Vehicle : MonoBehaviour
 		
 		float checkDistance = ( 0.3f + 0.7f * ( m_curSpeed / m_maxSpeed ) ) * m_aiCheckDistance;
 		
-		float zDelta = m_aiCarToChase.transform.position.z - transform.position.z;
+		float zDelta = null != m_aiCarToChase ? m_aiCarToChase.transform.position.z - transform.position.z : 0;
 		
 		int driveToLane = 0;
-		if( m_aiCarToChase.m_curLane < m_curLane )
+		if( null != m_aiCarToChase && m_aiCarToChase.m_curLane < m_curLane )
 		{
 			driveToLane--;
 		}
-		else if( m_aiCarToChase.m_curLane > m_curLane )
+		else if( null != m_aiCarToChase && m_aiCarToChase.m_curLane > m_curLane )
 		{
 			driveToLane++;
 		}

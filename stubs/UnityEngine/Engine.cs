@@ -17,6 +17,9 @@ namespace UnityEngine
 		// A player, not the editor: the editor-only branches stay closed.
 		public static bool isEditor { get { return false; } }
 
+		// An Android phone, as the billing and ad stand-ins are; Host.SetPlatform changes it.
+		public static RuntimePlatform platform { get; internal set; } = RuntimePlatform.Android;
+
 		public static string dataPath { get { return Directory.GetCurrentDirectory(); } }
 
 		// The level is loaded at the end of the frame.
@@ -71,6 +74,8 @@ namespace UnityEngine
 		public static int width { get; internal set; } = 1024;
 		public static int height { get; internal set; } = 768;
 	}
+
+	public enum RuntimePlatform { Android, IPhonePlayer }
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 

@@ -80,6 +80,11 @@ namespace UnityEngine
 			Screen.height = height;
 		}
 
+		public static void SetPlatform( RuntimePlatform platform )
+		{
+			Application.platform = platform;
+		}
+
 		/// <summary>A GameObject kept out of the scene, as an original for Instantiate.</summary>
 		public static GameObject Prefab( string name )
 		{
