@@ -17,6 +17,7 @@ public class FadeOutParticleEffect : MonoBehaviour {
 	public float originalB;
 
 	public virtual void Awake() {
+		Main();
 		if(emitter) {
 			Invoke("StopNow", emitTimeOut);
 		}

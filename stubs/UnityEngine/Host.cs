@@ -341,7 +341,6 @@ namespace UnityEngine
 					{
 						b.m_started = true;
 						started = true;
-						Call( b, "Main", null );
 						Call( b, "Start", null );
 					}
 				}
