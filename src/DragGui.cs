@@ -156,12 +156,12 @@ public class DragGui : MonoBehaviour
 			//add new missionscreens
 			for(int i = 0; i < m_missionCountPack1; ++i)
 			{
-				Vector3 dotShizzel = new Vector3(1+i+m_missionCount,0,0);
+				Vector3 missionScreenPos = new Vector3(1+i+m_missionCount,0,0);
 				GameObject o = Instantiate(m_missionScreen,
 					Vector3.zero,
 					Quaternion.identity) as GameObject;
 				o.transform.parent = transform;
-				o.transform.localPosition = dotShizzel;
+				o.transform.localPosition = missionScreenPos;
 				o.name = "missionPlayBtn"+(i+m_missionCount);
 			
 				//if there are more than one mission, give them unique numbers.

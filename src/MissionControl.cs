@@ -31,7 +31,7 @@ public class MissionControl : MonoBehaviour
             }
 
             int     lLevelIdent = Application.loadedLevel - 1;
-            Vehicle lExclamation = this.m_trafficManager.GetPlayerCar();
+            Vehicle lPlayerCar = this.m_trafficManager.GetPlayerCar();
 
             if (success)
             {
@@ -41,12 +41,12 @@ public class MissionControl : MonoBehaviour
                         this.m_gameCenter.ReportProgress("winmissions1", 100);
                     else if (lLevelIdent == 12)
                         this.m_gameCenter.ReportProgress("winmissions2", 100);
-                    else if (lExclamation.GetHealth() == lExclamation.GetMaxHealth())
+                    else if (lPlayerCar.GetHealth() == lPlayerCar.GetMaxHealth())
                         this.m_gameCenter.ReportProgress("invincible", 100);
                 }
 
                 int score       = this.m_timeLimitSec - (int)this.m_missionTime;
-                Vector3 scorePos = lExclamation.transform.position + (Vector3.up * 2.4f);
+                Vector3 scorePos = lPlayerCar.transform.position + (Vector3.up * 2.4f);
                 scorePos.x      = Mathf.Clamp(scorePos.x, -4.5f, 4.5f);
 
                 this.m_gameGui.ChangeScoreBy(score * 2, scorePos, true);
