@@ -224,12 +224,12 @@ public class TrackManager : MonoBehaviour {
         // create new
         float zOffset = m_trafficManager.GetVisibleDistance() + oldObstaclePos + Random.Range(50.0f + m_obstacleAddDistance, m_trafficManager.GetVisibleDistance() + m_obstacleAddDistance);
 
-        GameObject m_go = (GameObject)Instantiate(m_obstaclePrefab);
-        m_obstacleFakeVehicle = m_go.GetComponent<Vehicle>();
+        GameObject go = (GameObject)Instantiate(m_obstaclePrefab);
+        m_obstacleFakeVehicle = go.GetComponent<Vehicle>();
         // Under the last-drive rule the upper bound is 3, so lanes 0 to 2 are used; otherwise it
         // is lanes 0 to 3, because Random.Range's int upper bound is exclusive.
-        int tmpLane = 4 - (m_missionControl.m_winCriterion == eWinCriterion.lastDrive ? 1 : 0);
-        m_obstacleFakeVehicle.SetLane(Random.Range(0, tmpLane), true);
+        int laneCount = 4 - (m_missionControl.m_winCriterion == eWinCriterion.lastDrive ? 1 : 0);
+        m_obstacleFakeVehicle.SetLane(Random.Range(0, laneCount), true);
         // An id of -1 sets it apart from traffic cars, which TrafficManager numbers from 0.
         m_obstacleFakeVehicle.m_id = -1;
         // The z offset is added to the prefab's own position rather than replacing it.

@@ -141,31 +141,31 @@ public class TrafficManager : MonoBehaviour {
                              m_policeCarCount > i - (1 + ((null != m_targetCarPrefab) ? 1 : 0)));
         int lane = Random.Range(0, 4);
 
-        GameObject go = m_aiCarPrefab;
+        GameObject prefab = m_aiCarPrefab;
         if (bIsMainCar)
         {
-            go = m_playerCarPrefab;
+            prefab = m_playerCarPrefab;
         }
         else if (bIsTargetCar)
         {
-            go = m_targetCarPrefab;
+            prefab = m_targetCarPrefab;
         }
         else if (bIsPoliceCar)
         {
-            go = m_policeCarPrefab;
+            prefab = m_policeCarPrefab;
             // Police go behind the origin at twice their offset, so an offset of 40 becomes -80,
             // plus (i - 1) buffer distances, so that police cars spawned at one offset don't overlap.
             curOffset = curOffset * -2.0f - (i - 1) * c_bufferDistance;
         }
 
-        GameObject m_go = (GameObject)Instantiate(go, new Vector3(0, 0.1f, curOffset), Quaternion.identity);
-        m_vehicles[i] = m_go.GetComponent<Vehicle>();
+        GameObject go = (GameObject)Instantiate(prefab, new Vector3(0, 0.1f, curOffset), Quaternion.identity);
+        m_vehicles[i] = go.GetComponent<Vehicle>();
 
         if (bIsMainCar)
         {
-            m_go.name = "Player_Car";
+            go.name = "Player_Car";
             FollowCam followCam = Camera.main.GetComponent<FollowCam>();
-            followCam.m_target = m_go.transform;
+            followCam.m_target = go.transform;
             m_vehicles[i].SetSpeed(m_vehicles[i].m_aiTargetSpeed);
             // The player starts in lane 3 and the target in lane 0, overriding the random lane;
             // police and civilians keep the random one.
@@ -173,14 +173,14 @@ public class TrafficManager : MonoBehaviour {
         }
         else if (bIsTargetCar)
         {
-            m_go.name = "Target_Car";            
+            go.name = "Target_Car";            
             m_vehicles[i].SetSpeed(m_vehicles[i].m_aiTargetSpeed);
             lane = 0;
         }
         else if (bIsPoliceCar)
         {
             bool bCopsFollowTarget = ((null != m_targetCarPrefab) && m_copsFollowTargetInsteadPlayer);
-            m_go.name = "Police_Car";
+            go.name = "Police_Car";
             m_vehicles[i].SetSpeed(m_vehicles[i].m_aiTargetSpeed);            
 			// Police chase the player unless a target exists and m_copsFollowTargetInsteadPlayer
 			// is set. Chasing the target relies on index 1 being created before any police car.
@@ -188,8 +188,8 @@ public class TrafficManager : MonoBehaviour {
         }
         else
         {
-            m_go.name = "AICar_" + i.ToString();
-            m_go.transform.parent = aiCarParent.transform;
+            go.name = "AICar_" + i.ToString();
+            go.transform.parent = aiCarParent.transform;
             InitAiCar(i);            
         }
         
