@@ -146,9 +146,9 @@ public class GameGui : MonoBehaviour
 		}
 	}
 	
-	void OnApplicationFocus(bool pause)
+	void OnApplicationFocus(bool focus)
 	{
-		if( !pause && !m_missionControl.IsMissionOver() && !m_end.enabled && m_intro.IsIntroOver() )
+		if( !focus && !m_missionControl.IsMissionOver() && !m_end.enabled && m_intro.IsIntroOver() )
 		{
 			ShowPauseMenu( true );
 		}

@@ -21,9 +21,9 @@ public class LNG {
             Debug.Log("No entries in hash table!");
 
         try {
-            string retKey = (string)LanguageText[sKey];
-            if (retKey == null) retKey = "!!Key = " + sKey + " not found!!";
-            return retKey;
+            string retText = (string)LanguageText[sKey];
+            if (retText == null) retText = "!!Key = " + sKey + " not found!!";
+            return retText;
         } catch (System.Exception) {
             return "!!Key = " + sKey + " not found!!";
         }

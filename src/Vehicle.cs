@@ -427,8 +427,8 @@ public class Vehicle : MonoBehaviour
 		
 		float ret = m_curSpeed < m_aiTargetSpeed ? 1 : 0;
 		
-		float yOffset = 0;
-		int myDriveStatus = m_trafficManager.GetTrackManager().GetDriveStatus( this, ref yOffset );		
+		float laneOffset = 0;
+		int myDriveStatus = m_trafficManager.GetTrackManager().GetDriveStatus( this, ref laneOffset );		
 		float checkDistance = ( 0.3f + 0.7f * ( m_curSpeed / m_maxSpeed ) ) * m_aiCheckDistance;
 		
 		bool checkForLaneChange = false;
@@ -525,7 +525,7 @@ public class Vehicle : MonoBehaviour
 		if( 1 < myDriveStatus && 4 == m_curLane )
 		{
 			Vector3 newPos = transform.position;
-			newPos.x = Util.GetLaneX( 4 ) + Mathf.Clamp( yOffset, 0, 3 );
+			newPos.x = Util.GetLaneX( 4 ) + Mathf.Clamp( laneOffset, 0, 3 );
 			transform.position = newPos;
 		}
 		
@@ -620,8 +620,8 @@ public class Vehicle : MonoBehaviour
 		float deltaTime = Time.deltaTime;
 		
 		float ret = 0;
-		float drivingYOffset = 0;
-		int driveStatus = m_trafficManager.GetTrackManager().GetDriveStatus( this, ref drivingYOffset );
+		float laneOffset = 0;
+		int driveStatus = m_trafficManager.GetTrackManager().GetDriveStatus( this, ref laneOffset );
 		
 		float curSpeedFactor = m_curSpeed / m_maxSpeed;
 		
@@ -704,7 +704,7 @@ public class Vehicle : MonoBehaviour
 		if( 1 < driveStatus && 4 == m_curLane )
 		{
 			// fill gas and repair if on gas station
-			if( 2 == driveStatus && 0.1f > m_curSpeed && m_gui.GetScore() > 0 && ( m_fuel < 95 || m_health < m_maxHealth ) && drivingYOffset > 4 )
+			if( 2 == driveStatus && 0.1f > m_curSpeed && m_gui.GetScore() > 0 && ( m_fuel < 95 || m_health < m_maxHealth ) && laneOffset > 4 )
 			{
 				float fuelDelta = deltaTime * 40;
 				float restoreHealthDelta = m_fuel < 95 && m_health < m_maxHealth ? deltaTime * 40 : deltaTime * 20;
@@ -736,7 +736,7 @@ public class Vehicle : MonoBehaviour
 			
 			// leave zigzag
 			Vector3 newPos = transform.position;
-			newPos.x = Util.GetLaneX( 4 ) + Mathf.Clamp( drivingYOffset, 0, 3 );
+			newPos.x = Util.GetLaneX( 4 ) + Mathf.Clamp( laneOffset, 0, 3 );
 			transform.position = newPos;
 		}
 		
