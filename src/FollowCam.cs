@@ -6,7 +6,7 @@ using UnityEngine;
 
 public class FollowCam : MonoBehaviour {
 	
-	private const float m_minFov = 50.0f;
+	private const float c_minFov = 50.0f;
 	public Transform m_target;	
 	public Vector3 m_Offset = new Vector3(0, 16.0f, -15.0f);
 	public float m_smoothMovement = 0.9f;
@@ -14,7 +14,7 @@ public class FollowCam : MonoBehaviour {
 	
 	private void Start()
 	{
-		Camera.main.fieldOfView = m_minFov;
+		Camera.main.fieldOfView = c_minFov;
 	}
 	
 	// Update is called once per frame
@@ -29,7 +29,7 @@ public class FollowCam : MonoBehaviour {
 			}
 			// The gap is measured before the move, divided by frame time and 66, then clamped. A
 			// gap of 0.55 at 1/60 s gives 33, half of 66, so 55 degrees.
-			float newFov = m_minFov + 10.0f * Mathf.Clamp01(pos.magnitude/Time.deltaTime/66.0f);			
+			float newFov = c_minFov + 10.0f * Mathf.Clamp01(pos.magnitude/Time.deltaTime/66.0f);			
 			Camera.main.fieldOfView += (newFov - Camera.main.fieldOfView)*m_smoothFovMovement;
 		}
 	}

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class MainGUI : MonoBehaviour 
 {
-	const int m_btnSpace = 6;
+	const int c_btnSpace = 6;
 
 	public GUISkin m_guiSkin;
 	Rect m_windowRect;
@@ -43,17 +43,17 @@ public class MainGUI : MonoBehaviour
 
 	void MainWindow( int id ) 
 	{
-		GUILayout.Space( m_btnSpace );
+		GUILayout.Space( c_btnSpace );
 		if( GUILayout.Button( LNG.Get( "MENU_PLAY" ) ) )
 		{
 			m_activeWindow = eActiveWindow.missions;
 		}
-		GUILayout.Space( m_btnSpace );
+		GUILayout.Space( c_btnSpace );
 		if( GUILayout.Button( LNG.Get( "MENU_OPTIONS" ) ) )
 		{
 			m_activeWindow = eActiveWindow.options;
 		}
-		GUILayout.Space( m_btnSpace );
+		GUILayout.Space( c_btnSpace );
 		if( GUILayout.Button( LNG.Get( "MENU_CREDITS" ) ) )
 		{
 			m_activeWindow = eActiveWindow.credits;
@@ -64,7 +64,7 @@ public class MainGUI : MonoBehaviour
 	{
 		for( int i = 0; i < m_missionCount; i++ )
 		{
-			GUILayout.Space( m_btnSpace );
+			GUILayout.Space( c_btnSpace );
 			if( GUILayout.Button( LNG.Get( "MISSION_" + i ) ) )
 			{
 				m_activeWindow = eActiveWindow.none;
@@ -88,7 +88,7 @@ public class MainGUI : MonoBehaviour
 
 	void CreditsWindow( int id ) 
 	{
-		GUILayout.Space( m_btnSpace );
+		GUILayout.Space( c_btnSpace );
 		GUILayout.Label( LNG.Get( "MENU_CREDITSLABEL" ) );
 		
 		GUILayout.FlexibleSpace();
