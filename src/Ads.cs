@@ -68,11 +68,7 @@ public class Ads : MonoBehaviour {
     /// </summary>
     public bool HasCachedFullscreenAd()
     {
-        bool isCached = false;
-        
-        isCached = ChartboostAndroid.hasCachedInterstitial(c_location);
-
-        return isCached;
+        return ChartboostAndroid.hasCachedInterstitial(c_location);
     }
 	
 	/// <summary>

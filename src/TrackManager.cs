@@ -173,9 +173,7 @@ public class TrackManager : MonoBehaviour {
         {
             if (nextSpecialIndex > 0)
             {
-                // cast string to double
-                double dTmp = System.Convert.ToDouble(m_specialPieces[nextSpecialIndex - 1].tag);                
-                zPos = m_specialPieceZdist[nextSpecialIndex - 1] + (float)dTmp;
+                zPos = m_specialPieceZdist[nextSpecialIndex - 1] + (float)System.Convert.ToDouble(m_specialPieces[nextSpecialIndex - 1].tag);
 
                 if (m_specialPieceZdist.Length > nextSpecialIndex)
                 {

@@ -7,7 +7,7 @@ public class Util : MonoBehaviour {
     
 	public static float GetLaneX(int lane)
     {
-        return ((((float)lane) - ((float)(c_laneCount - 1) / 2.0f)) * c_laneWidth);
+        return (lane - (c_laneCount - 1) / 2.0f) * c_laneWidth;
     }
 	
 	public static Vector3 GetInput()

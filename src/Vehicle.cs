@@ -816,7 +816,7 @@ public class Vehicle : MonoBehaviour
 		
 		if( null != m_crashEffectPrefab && 0 < m_health && damage > 3 )
 		{
-			GameObject crashObj = ( GameObject )Instantiate( m_crashEffectPrefab, transform.position, Quaternion.identity );
+			Instantiate( m_crashEffectPrefab, transform.position, Quaternion.identity );
 		}
 		
 		ChangeHealthBy( -damage );
