@@ -226,7 +226,7 @@ public class TrackManager : MonoBehaviour {
         m_obstacleFakeVehicle = go.GetComponent<Vehicle>();
         // Under the last-drive rule the upper bound is 3, so lanes 0 to 2 are used; otherwise it
         // is lanes 0 to 3, because Random.Range's int upper bound is exclusive.
-        int laneCount = 4 - (m_missionControl.m_winCriterion == eWinCriterion.lastDrive ? 1 : 0);
+        int laneCount = Util.c_laneCount - (m_missionControl.m_winCriterion == eWinCriterion.lastDrive ? 1 : 0);
         m_obstacleFakeVehicle.SetLane(Random.Range(0, laneCount), true);
         // An id of -1 sets it apart from traffic cars, which TrafficManager numbers from 0.
         m_obstacleFakeVehicle.m_id = -1;
@@ -323,7 +323,7 @@ public class TrackManager : MonoBehaviour {
                         {
                             // The offset grows linearly toward the centre; at a distDelta of 10 it
                             // is (40 - 10) / 40 * 5 = 3.75, and the clamp keeps it within 0 to 5.
-                            laneOffset = Mathf.Clamp((c_distToWall - distDelta) / c_distToWall * c_maxLaneOffset, 0.0f, 5.0f);
+                            laneOffset = Mathf.Clamp((c_distToWall - distDelta) / c_distToWall * c_maxLaneOffset, 0.0f, c_maxLaneOffset);
 
                             // check end of track                                                                                        
                             if (m_missionControl.m_winCriterion == eWinCriterion.lastDrive && i == (m_specialPieces.Length - 1))

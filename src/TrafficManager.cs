@@ -139,7 +139,7 @@ public class TrafficManager : MonoBehaviour {
         // indices 2 and 3 satisfy m_policeCarCount > i - 2.
         bool bIsPoliceCar = (false == bIsMainCar && false == bIsTargetCar &&
                              m_policeCarCount > i - (1 + ((null != m_targetCarPrefab) ? 1 : 0)));
-        int lane = Random.Range(0, 4);
+        int lane = Random.Range(0, Util.c_laneCount);
 
         GameObject prefab = m_aiCarPrefab;
         if (bIsMainCar)
