@@ -85,11 +85,11 @@ public class JobTests : Play
 		Assert.False( Page( 2 ).m_lockedTex.enabled );
 		One<DragGui>().transform.position = new Vector3( -2, 0, 0 );
 		Wait( 1 );
-		Program.Hold( 470, 145, 1 / 60f );
+		Program.Hold( 470, 145, Host.c_frameTime );
 		Assert.Equal( 0, Application.loadedLevel );
 		One<DragGui>().transform.position = new Vector3( -3, 0, 0 );
 		Wait( 1 );
-		Program.Hold( 470, 145, 1 / 60f );
+		Program.Hold( 470, 145, Host.c_frameTime );
 		Assert.Equal( 3, Application.loadedLevel );
 	}
 
@@ -98,7 +98,7 @@ public class JobTests : Play
 	{
 		Launch();
 		One<DragGui>().transform.position = new Vector3( -1, 0, 0 );
-		Program.Hold( 470, 145, 1 / 60f );
+		Program.Hold( 470, 145, Host.c_frameTime );
 		Host.Frame();
 		Assert.Null( One<DragGui>() );
 		Assert.Null( Obj( "guiContainer" ) );
@@ -501,7 +501,7 @@ public class JobTests : Play
 		Environment.SetEnvironmentVariable( "AUDIO_URL", null );
 		AudioSource music = One<MusicBox>().m_dynAudio;
 		Assert.False( music.isPlaying );
-		Program.Hold( 700, 700, 1 / 60f );
+		Program.Hold( 700, 700, Host.c_frameTime );
 		Assert.True( music.isPlaying );
 		Assert.InRange( music.pitch, 0.9f, 1.1f );
 		AudioSource stream = Obj( "audioStream" ).GetComponent<AudioSource>();

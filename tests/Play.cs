@@ -65,7 +65,7 @@ public abstract class Play
 		return null != go && ( (GUIElement)go.GetComponent<GUIText>() ?? go.GetComponent<GUITexture>() ).enabled;
 	}
 
-	protected static void Tap( string name, float seconds = 1 / 60f )
+	protected static void Tap( string name, float seconds = Host.c_frameTime )
 	{
 		Rect r = Obj( name ).GetComponent<GUIText>()?.GetScreenRect() ?? Obj( name ).guiTexture.GetScreenRect();
 		Program.Hold( r.x + r.width / 2, r.y + r.height / 2, seconds );
@@ -98,7 +98,7 @@ public abstract class Play
 	/// <summary>Taps the intro's Tap to Begin and waits for the bars to slide away.</summary>
 	protected static void TapToBegin()
 	{
-		Program.Hold( 500, 400, 1 / 60f );
+		Program.Hold( 500, 400, Host.c_frameTime );
 		Wait( 1.1f );
 	}
 
