@@ -1,5 +1,5 @@
 /*
- * The rules and branches the jobs rest on, grouped by the script that holds them.
+ * The rules and branches the game rests on, grouped by the script that holds them.
  */
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,5 @@
 /*
- * One short test for each job of the game, played through the example's scenes.
+ * One short test for each part of the game, played through the example's scenes.
  */
 using System;
 using System.IO;
@@ -8,10 +8,10 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-public class JobTests : Play
+public class GameTests : Play
 {
 	[Fact]
-	public void Job01_StartResetsTimeVolumeAndLoadsTheSavedLanguage()
+	public void StartResetsTimeVolumeAndLoadsTheSavedLanguage()
 	{
 		Launch( 0, "string language de\nint h0 5\n" );
 		Assert.Equal( "Spielen", LNG.Get( "MENU_PLAY" ) );
@@ -29,7 +29,7 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void Job02_MenuWindowListsMissionsAndOpensOptionsAndCredits()
+	public void MenuWindowListsMissionsAndOpensOptionsAndCredits()
 	{
 		Launch();
 		Assert.True( Host.Press( "Options" ) );
@@ -49,7 +49,7 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void Job03_SwipeMenuMovesSnapsAndLightsTheDot()
+	public void SwipeMenuMovesSnapsAndLightsTheDot()
 	{
 		Launch();
 		Assert.Equal( 22, Object.FindObjectsOfType( typeof( MissionGui ) ).Length );
@@ -76,7 +76,7 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void Job04_MissionPageShowsTitleLockAndPlaysItsLevel()
+	public void MissionPageShowsTitleLockAndPlaysItsLevel()
 	{
 		Launch( 0, "int h1 70\n" );
 		Assert.Equal( "2. Small Favor", Page( 2 ).m_title.text );
@@ -94,7 +94,7 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void Job05_TutorialRemovesTheMenuAndPlaysLevelOne()
+	public void TutorialRemovesTheMenuAndPlaysLevelOne()
 	{
 		Launch();
 		One<DragGui>().transform.position = new Vector3( -1, 0, 0 );
@@ -110,7 +110,7 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void Job06_FlagsSwitchEveryTextAndSaveTheLanguage()
+	public void FlagsSwitchEveryTextAndSaveTheLanguage()
 	{
 		Launch();
 		Tap( "flag_de" );
@@ -126,7 +126,7 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void Job07_LeaderboardsPageShowsTheScoreAndOpensTheBoards()
+	public void LeaderboardsPageShowsTheScoreAndOpensTheBoards()
 	{
 		Launch( 0, "int score 1234\n" );
 		Assert.Equal( "Score:\n$1234", Text( "txt_score" ) );
@@ -137,7 +137,7 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void Job08_LinksOpenTheirWebPages()
+	public void LinksOpenTheirWebPages()
 	{
 		Launch();
 		Tap( "btn_website" );
@@ -147,7 +147,7 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void Job09_PurchasesAskTheUnpaidStoreAndKeepWhatIsOwned()
+	public void PurchasesAskTheUnpaidStoreAndKeepWhatIsOwned()
 	{
 		Launch( 0, "int pepe2011c1 1\n" );
 		InAppPurchases store = One<InAppPurchases>();
@@ -170,7 +170,7 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void Job10_CarShopSavesTheOwnedCarAndAsksForLockedOnes()
+	public void CarShopSavesTheOwnedCarAndAsksForLockedOnes()
 	{
 		Launch( 3, "int pepe2011c1 1\n" );
 		Wait( 1.1f );
@@ -189,7 +189,7 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void Job11_AdsStartOnTheSecondLaunchAndShowOnce()
+	public void AdsStartOnTheSecondLaunchAndShowOnce()
 	{
 		Launch();
 		Assert.False( Logged( "Chartboost" ) );
@@ -204,7 +204,7 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void Job12_IntroWaitsForATapThenSlidesTheBarsAway()
+	public void IntroWaitsForATapThenSlidesTheBarsAway()
 	{
 		LeaveShop( 2 );
 		Wait( 1.1f );
@@ -219,7 +219,7 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void Job13_TrackIsBuiltBetweenTheSpecialPieces()
+	public void TrackIsBuiltBetweenTheSpecialPieces()
 	{
 		Launch( 2 );
 		TrackManager track = One<TrackManager>();
@@ -239,7 +239,7 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void Job14_TrafficSpawnsAndRecyclesCarsAroundThePlayer()
+	public void TrafficSpawnsAndRecyclesCarsAroundThePlayer()
 	{
 		Vehicle player = Drive( 3 );
 		Assert.Equal( "Player_Car", player.name );
@@ -254,7 +254,7 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void Job15_WipesSteerAndBrakeWhileFuelIsUsed()
+	public void WipesSteerAndBrakeWhileFuelIsUsed()
 	{
 		Vehicle player = Drive( 5 );
 		Wait( 1 );
@@ -278,7 +278,7 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void Job16_CiviliansKeepRightAndBrakeWhilePoliceChase()
+	public void CiviliansKeepRightAndBrakeWhilePoliceChase()
 	{
 		Vehicle player = Drive( 3 );
 		float z = player.transform.position.z;
@@ -326,7 +326,7 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void Job17_StoppingAtTheGasStationRefuelsAndRepairsForMoney()
+	public void StoppingAtTheGasStationRefuelsAndRepairsForMoney()
 	{
 		Vehicle player = Drive( 2 );
 		player.transform.position = new Vector3( 0, 0.1f, 595 );
@@ -341,7 +341,7 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void Job18_TankShootsTheFirstCarInItsLaneThenReloads()
+	public void TankShootsTheFirstCarInItsLaneThenReloads()
 	{
 		Vehicle player = Drive( 17 );
 		Transform reload = player.transform.Find( "tank(Clone)" ).Find( "reloadPlane" );
@@ -360,7 +360,7 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void Job19_MissionEndsWithATimeBonusAndSavesTheHighscore()
+	public void MissionEndsWithATimeBonusAndSavesTheHighscore()
 	{
 		Vehicle player = Drive( 5 );
 		Assert.Equal( "$ 0", Text( "score" ) );
@@ -379,7 +379,7 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void Job20_PauseStopsTimeAndSoundIsMutedAndSaved()
+	public void PauseStopsTimeAndSoundIsMutedAndSaved()
 	{
 		Drive( 2 );
 		Tap( "pause" );
@@ -404,7 +404,7 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void Job21_CameraFollowsThePlayerAndWidensWithSpeed()
+	public void CameraFollowsThePlayerAndWidensWithSpeed()
 	{
 		Vehicle player = Drive( 2 );
 		Transform cam = Camera.main.transform;
@@ -418,7 +418,7 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void Job22_HorsesVanishWithParticlesAndPayWhenThePlayerIsNear()
+	public void HorsesVanishWithParticlesAndPayWhenThePlayerIsNear()
 	{
 		Vehicle player = Drive( 2, "", 2 );
 		HorseCollision herd = One<HorseCollision>();
@@ -434,7 +434,7 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void Job23_SceneryAndAnimationsMove()
+	public void SceneryAndAnimationsMove()
 	{
 		Launch( 0 );
 		Wait( 1 );
@@ -465,7 +465,7 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void Job24_EffectsEndThemselves()
+	public void EffectsEndThemselves()
 	{
 		Vehicle player = Drive( 2 );
 		Vehicle civil = Obj( "AICars" ).transform.m_children[0].GetComponent<Vehicle>();
@@ -492,7 +492,7 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void Job25_MusicPlaysOnATapAndAStreamOnceItArrives()
+	public void MusicPlaysOnATapAndAStreamOnceItArrives()
 	{
 		string file = Path.GetTempFileName();
 		File.WriteAllBytes( file, new byte[176400] );
@@ -516,7 +516,7 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void Job26_HudScalesWithTheScreenAndSmallScreensGetSmallArt()
+	public void HudScalesWithTheScreenAndSmallScreensGetSmallArt()
 	{
 		Launch();
 		Host.SetScreen( 2048, 1536 );
@@ -534,7 +534,7 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void Job27_TouchedHudButtonReachesTheExample()
+	public void TouchedHudButtonReachesTheExample()
 	{
 		Launch();
 		Tap( "gt_button1", 1 );
@@ -542,7 +542,7 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void Job28_CameraImageGoesThroughEachEffectsMaterial()
+	public void CameraImageGoesThroughEachEffectsMaterial()
 	{
 		Launch();
 		Assert.Equal( new[] { "background", "Sepia", "Twirl", "Vortex" }, Graphics.s_blits.Select( b => b.mat?.name ?? b.source.name ) );
@@ -551,7 +551,7 @@ public class JobTests : Play
 	}
 
 	[Fact]
-	public void Job29_DeveloperAids()
+	public void DeveloperAids()
 	{
 		Launch();
 		Host.Key( "l" );
